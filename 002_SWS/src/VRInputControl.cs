@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Generic value holder whose read can reset the value, letting a one-shot input act once per read.
+/// </summary>
+public class VRInputControl<PassedType> {
+	PassedType sprintVal;
+	public bool shouldRestoreAfterGet;
+	public PassedType restoreableValue;
+	public PassedType Value { 
+		get {
+			// Returns the current value; when shouldRestoreAfterGet is set, the next read sees
+			// restoreableValue instead.
+			PassedType ret = sprintVal;
+			if(shouldRestoreAfterGet){
+				sprintVal = restoreableValue;
+			}
+			return ret;
+		} 
+		set {
+			sprintVal = value;
+		} 
+	
+	}
+}
