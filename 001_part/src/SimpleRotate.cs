@@ -4,6 +4,7 @@ using UnityEngine;
 [Serializable]
 public partial class SimpleRotate : MonoBehaviour
 {
+    public Vector3 speed;
     public SimpleRotate()
     {
         speed = new Vector3(20, 15, 5);

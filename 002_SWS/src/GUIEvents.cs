@@ -1,4 +1,3 @@
-using ConsoliDLL;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,4 +1,3 @@
-using ConsoliDLL;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,0 +1,7 @@
+public enum CoverStatus
+{
+	None,
+	Busy,
+	Fire,
+	Safe
+}

@@ -1,0 +1,10 @@
+public enum GameStatus
+{
+	defaultStatus,
+	Delay,
+	Playing,
+	Pause,
+	Restart,
+	Failed,
+	Clear
+}
