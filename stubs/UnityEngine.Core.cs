@@ -446,7 +446,8 @@ namespace UnityEngine
 			Time.time = Time.deltaTime = Time.unscaledDeltaTime = fixedClock = 0; Time.frameCount = 0;
 			Time.timeScale = 1; Time.fixedDeltaTime = 0.02f;
 			Application.loadedLevel = 0; Application.loadedLevelName = ""; loading = null;
-			Physics.Reset();
+			Physics.Reset(); DeviceState.Reset(); DG.Tweening.DOTween.tweens.Clear(); ConsoliAds.Instance.calls.Clear();
+			ControlFreak2.CFCursor.lockState = CursorLockMode.None; ControlFreak2.CFCursor.visible = true;
 		}
 
 		/// <summary>Says what a build index holds: its name and what builds its objects.</summary>
@@ -664,10 +665,10 @@ namespace UnityEngine
 			if (!o) return;
 			if (o is GameObject go)
 			{
+				go.destroyed = true;
 				foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
 				foreach (Component c in go.components.ToList()) DestroyNow(c);
-				go.destroyed = true;
-				go.transform.SetParent(null);
+				go.transform.SetParentQuietly(null);
 				GameObject.all.Remove(go);
 			}
 			else if (o is Component c)
@@ -734,13 +735,13 @@ namespace UnityEngine
 		static object Remap(object value, Dictionary<Object, Object> map)
 		{
 			if (value is Object o) return map.TryGetValue(o, out Object mapped) ? mapped : o;
-			if (value is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
+			if (value is Array a)
 			{
 				Array copy = (Array)a.Clone();
 				for (int i = 0; i < a.Length; i++) copy.SetValue(Remap(a.GetValue(i), map), i);
 				return copy;
 			}
-			if (value is IList list && value.GetType().IsGenericType && typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
+			if (value is IList list && value.GetType().IsGenericType)
 			{
 				IList copy = (IList)Activator.CreateInstance(value.GetType());
 				foreach (object item in list) copy.Add(Remap(item, map));
