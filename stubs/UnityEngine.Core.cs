@@ -98,6 +98,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type);
+			if (c is MonoBehaviour) Engine.Serialize(c, type);
 			c.gameObject = this;
 			components.Add(c);
 			if (c is Transform t) transform = transform ?? t;
@@ -683,6 +684,26 @@ namespace UnityEngine
 				c.gameObject.components.Remove(c);
 			}
 			else o.destroyed = true;
+		}
+
+		/// <summary>What the inspector gives a new script: serialized fields hold "", empty lists and arrays, and instances of serializable classes.</summary>
+		internal static void Serialize(object o, Type type)
+		{
+			for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					Type ft = f.FieldType;
+					if (f.GetValue(o) != null || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || typeof(Object).IsAssignableFrom(ft)) continue;
+					if (ft == typeof(string)) f.SetValue(o, "");
+					else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+					else if (ft.IsClass && ft.IsSerializable && ft.Assembly != typeof(object).Assembly)
+					{
+						object v = ft.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(ft) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(ft);
+						Serialize(v, ft);
+						f.SetValue(o, v);
+					}
+				}
 		}
 
 		/// <summary>Instantiate: copies the whole hierarchy with its components, remapping references into the copy.</summary>
