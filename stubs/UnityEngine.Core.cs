@@ -693,11 +693,11 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					Type ft = f.FieldType;
-					if (f.GetValue(o) != null || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || typeof(Object).IsAssignableFrom(ft)) continue;
+					if (f.GetValue(o) != null || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute)) || typeof(Object).IsAssignableFrom(ft)) continue;
 					if (ft == typeof(string)) f.SetValue(o, "");
 					else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
-					else if (ft.IsClass && ft.IsSerializable && ft.Assembly != typeof(object).Assembly)
+					else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute)) && ft.Assembly != typeof(object).Assembly)
 					{
 						object v = ft.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(ft) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(ft);
 						Serialize(v, ft);
