@@ -8,6 +8,7 @@ public class LateUpdateCameraFar : MonoBehaviour
 	private void Start()
 	{
 		this.cam = base.GetComponent<Camera>();
+		base.StartCoroutine(this.LateUpdater());
 	}
 
 	private void Update()
