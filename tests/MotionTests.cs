@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.Events;
 using SWS;
 using Xunit;
 
@@ -16,6 +17,8 @@ public class MotionTests : World
 		go.SetActive(true);
 		return c;
 	}
+
+	static Transform[] Path(params Vector3[] ps) { return ps.Select((p, i) => Make("Wp" + i, p).transform).ToArray(); }
 
 	static void Near(Vector3 e, Vector3 a) { Assert.True((e - a).magnitude < 0.01f, e + " != " + a); }
 
@@ -208,5 +211,105 @@ public class MotionTests : World
 		Product.CopyProduct(p1, p2);
 		Assert.Equal(("Rifle", 250f, "Long"), (p1.productName, p1.productPrice, p1.productDescription));
 		Assert.Equal("Rifle", p2.productName);
+	}
+
+	[Fact]
+	public void CameraInputDemoWaitsForUpArrowAndShowsInfoWhileStill()
+	{
+		GameObject cam = Make("Cam");
+		Add<splineMove>(cam).waypoints = Path(Vector3.zero, new Vector3(10, 0, 0));
+		CameraInputDemo demo = Add<CameraInputDemo>(cam);
+		Engine.Frames(10);
+		Assert.Equal(0f, cam.transform.position.x, 3);
+		demo.ShowInformation("Press up");
+		Engine.Frame();
+		Assert.Equal(new[] { ("Box", ""), ("Label", "Press up") }, GUI.drawn.Select(d => (d.kind, d.text)));
+		Input.SetKey(KeyCode.UpArrow, true);
+		Engine.Frames(50);
+		Assert.Equal(5f, cam.transform.position.x, 2);
+		Assert.Empty(GUI.drawn);
+		Engine.Frames(60);
+		Assert.Equal(10f, cam.transform.position.x, 2);
+		Assert.Equal(2, GUI.drawn.Count);
+	}
+
+	[Fact]
+	public void PathInputDemoKeysMoveAlongPathClampedAtEnds()
+	{
+		GameObject soldier = Make("Soldier");
+		Animator anim = Add<Animator>(soldier);
+		Add<splineMove>(soldier).waypoints = Path(Vector3.zero, new Vector3(0, 0, 20));
+		PathInputDemo demo = Add<PathInputDemo>(soldier);
+		demo.speedMultiplier = 20;
+		Action<float, float> at = (z, speed) => { Assert.Equal(z, soldier.transform.position.z, 2); Assert.Equal(speed, anim.GetFloat("Speed")); };
+		Engine.Frame();
+		Input.SetKey("RightArrow", true);
+		Engine.Frames(25);
+		at(5, 5);
+		Engine.Frames(100);
+		at(20, 0);
+		Input.SetKey("RightArrow", false);
+		Input.SetKey("LeftArrow", true);
+		Engine.Frames(25);
+		at(15, 5);
+		Assert.Equal(180f, soldier.transform.eulerAngles.y, 1);
+		Input.SetKey("LeftArrow", false);
+		Engine.Frame();
+		at(15, 0);
+		Input.SetKey("LeftArrow", true);
+		Engine.Frames(100);
+		at(0, 0);
+		Assert.Equal(0f, demo.progress);
+	}
+
+	static EventCollisionTrigger Zone(bool trigger, UnityAction act)
+	{
+		GameObject zone = Make("Zone");
+		Add<BoxCollider>(zone).isTrigger = trigger;
+		EventCollisionTrigger ev = Add<EventCollisionTrigger>(zone);
+		ev.myEvent = new UnityEvent();
+		ev.myEvent.AddListener(act);
+		return ev;
+	}
+
+	[Theory]
+	[InlineData(true, true)]
+	[InlineData(true, false)]
+	[InlineData(false, true)]
+	[InlineData(false, false)]
+	public void EventCollisionTriggerFiresUnlessSwitchedOff(bool trigger, bool on)
+	{
+		int fired = 0;
+		EventCollisionTrigger ev = Zone(trigger, () => fired++);
+		ev.onTrigger = trigger == on;
+		ev.onCollision = trigger != on;
+		GameObject ball = Make("Ball", new Vector3(0, 3, 0));
+		Add<BoxCollider>(ball);
+		Add<Rigidbody>(ball).velocity = new Vector3(0, -10, 0);
+		Engine.Frames(30);
+		Assert.Equal(on ? 1 : 0, fired);
+	}
+
+	[Fact]
+	public void EventCollisionTriggerExplosionStopsWalkersAndPushesBodiesNearby()
+	{
+		EventCollisionTrigger ev = null;
+		ev = Zone(true, () => ev.ApplyForce(500));
+		GameObject walker = Make("Walker", new Vector3(-10, 0, 0));
+		NavMeshAgent agent = Add<NavMeshAgent>(walker);
+		agent.speed = 5;
+		Collider body = Add<CapsuleCollider>(walker);
+		body.isTrigger = true;
+		Rigidbody rb = Add<Rigidbody>(walker);
+		Add<navMove>(walker).waypoints = Path(new Vector3(10, 0, 0));
+		Rigidbody near = Add<Rigidbody>(Make("Crate", new Vector3(0, 0, 3))), far = Add<Rigidbody>(Make("Far", new Vector3(0, 0, 8)));
+		Add<BoxCollider>(near.gameObject);
+		Add<BoxCollider>(far.gameObject);
+		Engine.Frames(100);
+		Assert.False(agent.enabled);
+		Assert.False(body.isTrigger);
+		Assert.True(rb.velocity.y > 7 && rb.velocity.x < 0 && walker.transform.position.x < 0);
+		Assert.True(near.velocity.y > 0 && near.velocity.z > 0);
+		Assert.Equal(Vector3.zero, far.velocity);
 	}
 }
