@@ -438,9 +438,10 @@ namespace UnityEngine
 		static AsyncOperation loading;
 		static float fixedClock;
 
-		/// <summary>Starts a fresh world: no objects, no saved values, time at 0.</summary>
+		/// <summary>Starts a fresh world: the old objects destroyed, no saved values, time at 0.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject go in GameObject.all) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
 			GameObject.all.Clear(); destroys.Clear(); routines.Clear(); invokes.Clear(); scenes.Clear();
 			PlayerPrefs.values.Clear(); Input.held.Clear(); Input.heldLastFrame.Clear(); Input.axes.Clear(); Input.joysticks = new string[0];
 			Time.time = Time.deltaTime = Time.unscaledDeltaTime = fixedClock = 0; Time.frameCount = 0;

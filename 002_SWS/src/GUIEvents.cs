@@ -64,6 +64,13 @@ public class GUIEvents : MonoBehaviour
 
 	public void ScifiRoom_OR_PlayMode(bool room)
 	{
+		if (!this.Hangar)
+		{
+			return;
+		}
+		this.Hangar.SetActive(room);
+		this.HangarCanvas.enabled = room;
+		this.Player.SetActive(!room);
 	}
 
 	public void Skip()

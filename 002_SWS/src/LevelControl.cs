@@ -100,7 +100,8 @@ public class LevelControl : MonoBehaviour
 
     public void MapButton_Click(bool show)
     {
-       
+        Map.SetActive(show);
+        Radar.SetActive(!show);
     }
 
     public void MenuButton_Click(bool level){

@@ -13,12 +13,12 @@ public class MyAudioSettings : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Saves the current soundEffects value rather than flipping it; callers set the property
-	/// first. Returns the value read back from prefs.
+	/// Saves the flipped soundEffects value; callers preset the opposite of the state they show.
+	/// Returns the value read back from prefs.
 	/// </summary>
 	public static bool ToggleSaveSoundEffectsSettings ()
 	{		
-		PlayerPrefs.SetInt("SFX", soundEffects?1:0);
+		PlayerPrefs.SetInt("SFX", soundEffects?0:1);
 		PlayerPrefs.Save();
 		UpdateFromPrefs();
 
@@ -27,7 +27,7 @@ public class MyAudioSettings : MonoBehaviour {
 
 	public static bool ToggleSaveBackgroundSoundSettings ()
 	{
-		PlayerPrefs.SetInt("BackgroundSound", background?1:0);
+		PlayerPrefs.SetInt("BackgroundSound", background?0:1);
 		PlayerPrefs.Save();
 		UpdateFromPrefs();
 		

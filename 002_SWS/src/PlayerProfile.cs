@@ -79,6 +79,7 @@ public class PlayerProfile : MonoBehaviour {
 		
 		// Throws unless an object tagged Player with a playercontroller exists at Awake.
 		fpsPlayer = GameObject.FindGameObjectWithTag("Player").GetComponent<playercontroller>();
+		pw = GameReferences.instance.playerWeapons;
 		
 		// These first arguments match those used in BundlePurchasedStatic.
 		knife = new Weapon(1, pw, -1);
@@ -302,6 +303,9 @@ public class PlayerProfile : MonoBehaviour {
 	
 	public IEnumerator SelectWeapon(int index){
 		yield return new WaitForSeconds(0.2f);
+		if(index!=-1){
+			pw.currentweapon = index;
+		}
 	}
 }
 
