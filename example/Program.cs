@@ -27,7 +27,7 @@ public static class Program
 		Engine.Scene(FactoryEnvIndex, "FactoryEnv", () => new GameObject("Factory").transform.SetParent(new GameObject("Env").transform));
 		Engine.Scene(LevelIndex, "Level 1", BuildLevel);
 		SceneManager.LoadScene(LevelIndex);
-		Engine.Frame();
+		Engine.Frames(2);
 		Say("scene " + Application.loadedLevel + " \"" + Application.loadedLevelName + "\" loaded; player hitpoints " + player.hitpoints);
 
 		int shots = 0, hitsTaken = 0;
