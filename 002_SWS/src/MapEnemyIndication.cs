@@ -22,9 +22,9 @@ public class MapEnemyIndication : MonoBehaviour {
     {
         offset= player.position - OriginalPosition;
         print(offset);
-        // World X moves the marker along X, and world Z moves it down Y one to one. Walking 3
-        // units along +Z lowers it by 3.
-        playerIndicator.position = new Vector3(OriginalIndicatorPosition.x + offset.x, OriginalIndicatorPosition.y-offset.z, OriginalIndicatorPosition.z);
+        // World X moves the marker along X, and world Z moves it up Y one to one. Walking 3
+        // units along +Z raises it by 3.
+        playerIndicator.position = new Vector3(OriginalIndicatorPosition.x + offset.x, OriginalIndicatorPosition.y+offset.z, OriginalIndicatorPosition.z);
     }
 
 }

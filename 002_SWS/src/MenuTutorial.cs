@@ -32,7 +32,7 @@ public class MenuTutorial : MonoBehaviour {
     public Control[] joystickControls;
     private int joystickControlIndex=0;
 
-    private int currentControlIndex = -1;
+    private int currentControlIndex = 0;
 
     public MenuTutorial(){
 	}
@@ -173,7 +173,7 @@ public class MenuTutorial : MonoBehaviour {
     }
 
     /// <summary>
-    /// Expects currentControlIndex to point at a shown step. It starts at -1.
+    /// currentControlIndex points at the shown step; it starts at the first, 0.
     /// </summary>
     public void NextControl()
     {
