@@ -438,15 +438,16 @@ namespace UnityEngine
 		static AsyncOperation loading;
 		static float fixedClock;
 
-		/// <summary>Starts a fresh world: no objects, no saved values, time at 0.</summary>
+		/// <summary>Starts a fresh world: no objects (the old ones read as destroyed), no saved values, time at 0.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject go in GameObject.all) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
 			GameObject.all.Clear(); destroys.Clear(); routines.Clear(); invokes.Clear(); scenes.Clear();
 			PlayerPrefs.values.Clear(); Input.held.Clear(); Input.heldLastFrame.Clear(); Input.axes.Clear(); Input.joysticks = new string[0];
 			Time.time = Time.deltaTime = Time.unscaledDeltaTime = fixedClock = 0; Time.frameCount = 0;
 			Time.timeScale = 1; Time.fixedDeltaTime = 0.02f;
 			Application.loadedLevel = 0; Application.loadedLevelName = ""; loading = null;
-			Physics.Reset(); DeviceState.Reset(); DG.Tweening.DOTween.tweens.Clear(); ConsoliAds.Instance.calls.Clear();
+			Physics.Reset(); DeviceState.Reset(); AudioSource.playedAtPoint.Clear(); DG.Tweening.DOTween.tweens.Clear(); ConsoliAds.Instance.calls.Clear();
 			ControlFreak2.CFCursor.lockState = CursorLockMode.None; ControlFreak2.CFCursor.visible = true;
 		}
 

@@ -43,17 +43,17 @@ public class EnemiesCoverPointsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The queue index is the last position at the moment of adding; RemoveAt in an earlier
-    /// coroutine shifts later entries, so an index can then point at a different entry.
+    /// Each search carries the enemy that asked, so the point it finds goes to that enemy
+    /// whatever other searches have left the queue meanwhile.
     /// </summary>
     public void QueueToGetClosestCoverPoint(Vector3 pos, EnemyCover refEnemyCover)
     {
         queue.Add(refEnemyCover);
         // Candidates are limited to points that have a clear line to the player.
-        StartCoroutine(GetClosestCoverPoint(ApplyFilters(queue.Count - 1), pos, queue.Count - 1));
+        StartCoroutine(GetClosestCoverPoint(ApplyFilters(queue.Count - 1), pos, refEnemyCover));
     }
 
-    public IEnumerator GetClosestCoverPoint(List<int> filteredQueue, Vector3 pos, int index)
+    public IEnumerator GetClosestCoverPoint(List<int> filteredQueue, Vector3 pos, EnemyCover enemy)
     {
         int temp = -1;
         int occupiedCount = 0;
@@ -87,19 +87,19 @@ public class EnemiesCoverPointsManager : MonoBehaviour
         // Occupied is checked again because a point can be taken while the scan is yielding.
         if (temp != -1 && !allPoints[temp].occupied)
         {
-            queue[index].SetCoverPoint(temp);
-            queue.RemoveAt(index);
+            enemy.SetCoverPoint(temp);
+            queue.Remove(enemy);
         }
         else
         {
             // With no free visible point, the search falls back to the nearest free point of any
             // kind.
-            StartCoroutine(GetClosestCoverPoint(pos, index));
+            StartCoroutine(GetClosestCoverPoint(pos, enemy));
         }
 
     }
 
-    public IEnumerator GetClosestCoverPoint(Vector3 pos, int index)
+    public IEnumerator GetClosestCoverPoint(Vector3 pos, EnemyCover enemy)
     {
         int temp = -1;
         int occupiedCount = 0;
@@ -131,8 +131,8 @@ public class EnemiesCoverPointsManager : MonoBehaviour
         // If every point is occupied the enemy is left in the queue and gets no cover.
         if (temp != -1 && !allPoints[temp].occupied)
         {
-            queue[index].SetCoverPoint(temp);
-            queue.RemoveAt(index);
+            enemy.SetCoverPoint(temp);
+            queue.Remove(enemy);
         }
         else
         {

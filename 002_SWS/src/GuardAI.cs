@@ -68,9 +68,8 @@ public class GuardAI : MonoBehaviour {
 
 	private void chase ()
 	{
-		// LookRotation is given the player's world position, not the direction from the guard to
-		// the player.
-		transform.rotation = Quaternion.Lerp (transform.rotation, Quaternion.LookRotation (Player.position), Time.deltaTime);
+		// Turns toward the player, looking along the direction from the guard to the player.
+		transform.rotation = Quaternion.Lerp (transform.rotation, Quaternion.LookRotation (Player.position - transform.position), Time.deltaTime);
 		controller.SimpleMove (transform.forward * chaseSpeed);
 	}
 

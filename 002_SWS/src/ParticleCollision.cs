@@ -6,7 +6,7 @@ public class ParticleCollision : MonoBehaviour {
 	{
 		// DontRequireReceiver lets particles hit objects that have no damage handler without
 		// logging errors.
-		other.SendMessage( "AppyDamage", 10, SendMessageOptions.DontRequireReceiver );
+		other.SendMessage( "ApplyDamage", 10f, SendMessageOptions.DontRequireReceiver );
 		RaycastHit hit;
 		if(other.tag!="Player")
 		{

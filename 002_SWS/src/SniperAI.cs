@@ -29,10 +29,10 @@ public class SniperAI : MonoBehaviour {
 
 	void Update() {
 		var gameStatus = LevelControl.instance.currentGameStatus;
-		if (gameStatus == GameStatus.Playing && isActive) {
+		if (gameStatus == GameStatus.Playing) {
 			// chase player
 			float distance = GetDistance ();
-			if (distance < listenDistance && !isDead) {
+			if (isActive && distance < listenDistance && !isDead) {
 				if (distance > attackDistance && canChase) {
 					chase ();
 				} else {
@@ -87,7 +87,7 @@ public class SniperAI : MonoBehaviour {
 
 	private void chase ()
 	{
-		transform.rotation = Quaternion.Lerp (transform.rotation, Quaternion.LookRotation (Player.position), Time.deltaTime);
+		transform.rotation = Quaternion.Lerp (transform.rotation, Quaternion.LookRotation (Player.position - transform.position), Time.deltaTime);
 		controller.SimpleMove (transform.forward * chaseSpeed);
 	}
 
