@@ -146,7 +146,6 @@ namespace UnityEngine
 		{
 			return all.FirstOrDefault(g => g.inPlay && g.activeInHierarchy && g.tag == tag);
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 	}
 
 	public class Component : Object
@@ -272,13 +271,10 @@ namespace UnityEngine
 				if (awoken && gameObject.activeInHierarchy) Engine.Enable(this, value);
 			}
 		}
-		public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
 		public Coroutine StartCoroutine(string method) { return StartCoroutine(method, null); }
 		public Coroutine StartCoroutine(string method, object value)
@@ -295,7 +291,6 @@ namespace UnityEngine
 		public void StopAllCoroutines() { Engine.routines.ForEach(c => { if (c.owner == this) c.done = true; }); }
 
 		public void Invoke(string method, float time) { Engine.invokes.Add(new Engine.Pending { owner = this, method = method, due = Time.time + time, frame = Time.frameCount }); }
-		public void CancelInvoke(string method) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == method); }
 		public bool IsInvoking(string method) { return Engine.invokes.Any(i => i.owner == this && i.method == method); }
 
 		public static void print(object message) { Debug.Log(message); }
@@ -341,7 +336,6 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static int frameCount { get; internal set; }
 		public static float timeScale = 1;
 		public static float fixedDeltaTime = 0.02f;
@@ -445,7 +439,7 @@ namespace UnityEngine
 			foreach (GameObject go in GameObject.all) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
 			GameObject.all.Clear(); destroys.Clear(); routines.Clear(); invokes.Clear(); scenes.Clear();
 			PlayerPrefs.values.Clear(); Input.held.Clear(); Input.heldLastFrame.Clear(); Input.axes.Clear(); Input.joysticks = new string[0];
-			Time.time = Time.deltaTime = Time.unscaledDeltaTime = fixedClock = 0; Time.frameCount = 0;
+			Time.time = Time.deltaTime = fixedClock = 0; Time.frameCount = 0;
 			Time.timeScale = 1; Time.fixedDeltaTime = 0.02f;
 			Application.loadedLevel = 0; Application.loadedLevelName = ""; loading = null;
 			Physics.Reset(); DeviceState.Reset(); DG.Tweening.DOTween.tweens.Clear(); ConsoliAds.Instance.calls.Clear();
@@ -472,7 +466,6 @@ namespace UnityEngine
 		public static void Frame(float dt = 0.02f)
 		{
 			Time.frameCount++;
-			Time.unscaledDeltaTime = dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
 			ForScripts(b => !b.started, b => { b.started = true; Call(b, "Start", null); });
