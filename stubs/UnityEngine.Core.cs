@@ -103,9 +103,8 @@ namespace UnityEngine
 			components.Add(c);
 			if (c is Transform t) transform = transform ?? t;
 			c.OnAdded();
-			if (type.GetCustomAttributes<RequireComponent>(true).Any())
-				foreach (RequireComponent r in type.GetCustomAttributes<RequireComponent>(true))
-					if (GetComponent(r.type) == null) AddComponent(r.type);
+			foreach (RequireComponent r in type.GetCustomAttributes<RequireComponent>(true))
+				if (GetComponent(r.type) == null) AddComponent(r.type);
 			if (c is Behaviour b && inPlay && activeInHierarchy) Engine.Wake(b);
 			return c;
 		}
