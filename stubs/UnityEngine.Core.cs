@@ -472,9 +472,11 @@ namespace UnityEngine
 				while (fixedClock + Time.fixedDeltaTime <= Time.time + 1e-5f)
 				{
 					fixedClock += Time.fixedDeltaTime;
+					Time.deltaTime = Time.fixedDeltaTime;
 					ForScripts(b => b.started, b => Call(b, "FixedUpdate", null));
 					Physics.Simulate(Time.fixedDeltaTime);
 				}
+			Time.deltaTime = dt * Time.timeScale;
 			ForScripts(b => b.started, b => Call(b, "Update", null));
 			DG.Tweening.DOTween.Tick(Time.deltaTime);
 			foreach (GameObject go in Live())

@@ -69,6 +69,7 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
+    [System.Serializable]
     public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();

@@ -449,9 +449,9 @@ public class EnemyTests : World
 		List<(Vector3 at, int frames)> stops = new List<(Vector3, int)>();
 		Vector3 last = pb.transform.position;
 		int still = 0;
-		for (int i = 0; i < 400; i++)
+		for (int i = 0; i < 160; i++)
 		{
-			Engine.Frame();
+			Engine.Frame(0.05f);
 			if (pb.transform.position == last) still++;
 			else if (still > 0) { stops.Add((last, still)); still = 0; }
 			last = pb.transform.position;
@@ -460,7 +460,7 @@ public class EnemyTests : World
 		for (int i = 0; i < 3; i++)
 		{
 			Assert.InRange(Vector3.Distance(stops[i].at, pb.patrolPoints[i % 2].position), 0.9f, 1f);
-			Assert.InRange(stops[i].frames, 25, 51);
+			Assert.InRange(stops[i].frames, 10, 21);
 		}
 	}
 

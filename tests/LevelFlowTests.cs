@@ -357,6 +357,38 @@ public class LevelFlowTests : World
 	}
 
 	[Fact]
+	public void RestartedLevelCompletesOnlyAfterItsOwnKills()
+	{
+		PlayerPrefs.SetInt("Levelnumber", 1);
+		GameObject ragdoll = Engine.Prefab("Ragdoll");
+		Add<Rigidbody>(Make("Spine", default, ragdoll.transform));
+		PlayerControll hud = null; CharacterDamage[] foes = null;
+		Engine.Scene(1, "Level1", () =>
+		{
+			Add<PlaySound>(Make("Sound"));
+			GameplayScript g = Off<GameplayScript>("Gameplay");
+			g.PLayer = Make("Player", tag: "Player"); Add<playercontroller>(g.PLayer);
+			Add<GameManager>(Wire(g).gameObject);
+			g.playerPositions = new[] { Make("Start").transform, Make("Start").transform };
+			g.LevelsIndex = new[] { Make("Level0"), Make("Level1") }; g.LevelEnemies = new[] { 0, 4 }; g.TmerValue = new[] { 0f, 60f };
+			g.gameObject.SetActive(true);
+			hud = Wire(Add<PlayerControll>(Make("Hud")));
+			hud.Completepenal.SetActive(false);
+			foes = Enumerable.Range(0, 4).Select(i => Add<CharacterDamage>(Make("Enemy" + i))).ToArray();
+			foreach (CharacterDamage f in foes) f.characterRagdoll = ragdoll;
+		});
+		Application.LoadLevel(1); Engine.Frames(2);
+		for (int i = 0; i < 3; i++) foes[i].Damage(200);
+		Engine.Frame();
+		hud.OnButtonClick("Restart"); Engine.Frames(2);
+		foes[0].Damage(200); Engine.Frames(2);
+		Assert.False(hud.Completepenal.activeSelf);
+		for (int i = 1; i < 4; i++) foes[i].Damage(200);
+		Engine.Frame();
+		Assert.True(hud.Completepenal.activeSelf);
+	}
+
+	[Fact]
 	public void ProfileGoesFromPrefsIntoThePlayerAndBack()
 	{
 		PlayerPrefs.SetFloat("PlayerHealth", 500); PlayerPrefs.SetInt("Weapon4_bulletsPerClip", 60); PlayerPrefs.SetInt("LastWeaponIndex", 5);

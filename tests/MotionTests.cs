@@ -267,7 +267,6 @@ public class MotionTests : World
 		GameObject zone = Make("Zone");
 		Add<BoxCollider>(zone).isTrigger = trigger;
 		EventCollisionTrigger ev = Add<EventCollisionTrigger>(zone);
-		ev.myEvent = new UnityEvent();
 		ev.myEvent.AddListener(act);
 		return ev;
 	}

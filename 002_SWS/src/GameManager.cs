@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GameManager : MonoBehaviour {
     /// <summary>
-    /// Statics survive scene loads, and Awake resets only the collectible count.
+    /// Statics survive scene loads, so Awake resets the collectible and kill counts for the new scene.
     /// </summary>
     public static int collectAbleObjects = 0;
     public static bool animalActive;
@@ -13,6 +13,7 @@ public class GameManager : MonoBehaviour {
     void Awake()
     {
         collectAbleObjects = 0;
+        EnemiesKill = 0;
 
     }
 	// Use this for initialization
