@@ -281,16 +281,24 @@ public class LevelFlowTests : World
 		Assert.Equal(194f, gs.cash);
 	}
 
-	[Theory, InlineData(0), InlineData(2)]
-	public void GameplaySetsUpTheSavedLevel(int n)
+	// A level scene's gameplay object, not yet awake, for three levels with 0, 4 and 6 enemies to kill.
+	static GameplayScript Gameplay()
 	{
-		PlayerPrefs.SetInt("Levelnumber", n);
-		GameplayScript g = Wire(Off<GameplayScript>("Gameplay"));
-		Add<GameManager>(g.gameObject);
+		GameplayScript g = Off<GameplayScript>("Gameplay");
+		g.PLayer = Make("Player", tag: "Player"); Add<playercontroller>(g.PLayer);
+		Add<GameManager>(Wire(g).gameObject);
 		g.playerPositions = new[] { 0, 1, 2 }.Select(i => Make("Start", new Vector3(i, 0, 5)).transform).ToArray();
 		g.LevelsIndex = new[] { 0, 1, 2 }.Select(i => Make("Level")).ToArray();
 		foreach (GameObject l in g.LevelsIndex) l.SetActive(false);
 		g.LevelEnemies = new[] { 0, 4, 6 }; g.TmerValue = new[] { 0f, 60f, 90f };
+		return g;
+	}
+
+	[Theory, InlineData(0), InlineData(2)]
+	public void GameplaySetsUpTheSavedLevel(int n)
+	{
+		PlayerPrefs.SetInt("Levelnumber", n);
+		GameplayScript g = Gameplay();
 		GameManager.collectAbleObjects = 3;
 		g.gameObject.SetActive(true);
 		Assert.Equal(new Vector3(n, 0, 5), g.PLayer.transform.position);
@@ -366,12 +374,7 @@ public class LevelFlowTests : World
 		Engine.Scene(1, "Level1", () =>
 		{
 			Add<PlaySound>(Make("Sound"));
-			GameplayScript g = Off<GameplayScript>("Gameplay");
-			g.PLayer = Make("Player", tag: "Player"); Add<playercontroller>(g.PLayer);
-			Add<GameManager>(Wire(g).gameObject);
-			g.playerPositions = new[] { Make("Start").transform, Make("Start").transform };
-			g.LevelsIndex = new[] { Make("Level0"), Make("Level1") }; g.LevelEnemies = new[] { 0, 4 }; g.TmerValue = new[] { 0f, 60f };
-			g.gameObject.SetActive(true);
+			Gameplay().gameObject.SetActive(true);
 			hud = Wire(Add<PlayerControll>(Make("Hud")));
 			hud.Completepenal.SetActive(false);
 			foes = Enumerable.Range(0, 4).Select(i => Add<CharacterDamage>(Make("Enemy" + i))).ToArray();
