@@ -30,7 +30,7 @@ namespace UnityEngine
     }
 
     // A coroutine that yields a WWW resumes once isDone.
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         readonly Task<string> request;
@@ -51,6 +51,9 @@ namespace UnityEngine
         }
 
         public bool isDone { get { return request.IsCompleted; } }
+
+        // The stand-in holds no native request to release.
+        public void Dispose() { }
 
         // null on success, else what went wrong; null while still loading.
         public string error

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -139,6 +140,8 @@ public class EnemyTests : World
 		Assert.True(c.amIActive());
 		Engine.Frames(150);
 		Assert.False(d.amIActive());
+		// Awake enemies don't ring each other again: every alarm has run out.
+		Assert.Empty((System.Collections.IList)typeof(Engine).GetField("routines", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
 	}
 
 	[Theory]
@@ -360,6 +363,21 @@ public class EnemyTests : World
 	}
 
 	[Fact]
+	public void ShotThroughACubeBreaksItsCrateAndGoesOnToThePlayer()
+	{
+		P.position = V(0, 0);
+		GameObject s = Make("Shooter", V(0, 10)), crate = Make("Crate", V(0, 5));
+		Add<Animator>(s); Add<AnimationController>(s);
+		EnemyAttack1 a = Add<EnemyAttack1>(s);
+		a.bulletTracer = Add<ParticleEmitter>(s);
+		Add<BoxCollider>(Make("Cube", new Vector3(0, 1.3f, 5), crate.transform));
+		Engine.Frame();
+		a.FireOneShot();
+		Assert.True(!crate);
+		Assert.Equal(40, Pc.hitpoints);
+	}
+
+	[Fact]
 	public void SpawnManagerSpawnsAroundItsPointsAndBringsTheDeadBack()
 	{
 		UnityEngine.Random.InitState(7);
@@ -495,6 +513,7 @@ public class EnemyTests : World
 		Near(new Vector3(1, 0.5f, 0), b.transform.position);
 		Engine.Frames(78);
 		Assert.InRange(b.GetComponent<GUITexture>().color.a, 0.1f, 0.11f);
+		Assert.InRange(b.GetComponent<GUITexture>().color.r, 0.5f, 1f);
 		Engine.Frames(5);
 		Assert.True(b);
 		Engine.Frames(2);

@@ -326,7 +326,7 @@ public class LevelFlowTests : World
 		Assert.False(c.Completepenal.activeSelf || c.FailPenal.activeSelf);
 		GameManager.EnemiesKill = 3; Engine.Frames(2);
 		Assert.True(c.Completepenal.activeSelf);
-		Assert.False(c.controls.activeSelf || c.PLayCn.activeSelf || c.PLayerUI.activeSelf || CFCursor.visible);
+		Assert.False(c.controls.activeSelf || c.PLayCn.activeSelf || c.PLayerUI.activeSelf || !CFCursor.visible);
 		Assert.Equal(CursorLockMode.Confined, CFCursor.lockState);
 		Assert.Equal(0, Time.timeScale);
 		pc.hitpoints = 3; Engine.Frame();
@@ -353,7 +353,7 @@ public class LevelFlowTests : World
 		Assert.Equal(4, ConsoliAds.Instance.calls.Count(s => s.EndsWith(" 2")));
 		c.OnButtonClick("Resume");
 		Assert.False(c.PausePenal.activeSelf || GameManager.timer);
-		Assert.True(c.controls.activeSelf && c.PLayCn.activeSelf && c.PLayerUI.activeSelf && CFCursor.visible);
+		Assert.True(c.controls.activeSelf && c.PLayCn.activeSelf && c.PLayerUI.activeSelf && !CFCursor.visible);
 		Assert.Equal(1, Time.timeScale);
 		PlayerPrefs.SetInt("Playlevels", 6); PlayerPrefs.SetInt("Levelnumber", 5);
 		Scenes(0, 1);
@@ -464,9 +464,9 @@ public class LevelFlowTests : World
 		inv.gameObject.SetActive(true); Engine.Frame();
 		Assert.Equal("6 / 6", inv.counter.text);
 		inv.AddBomb(); inv.AddBomb(); Engine.Frame();
-		Assert.Equal("7 / 6", inv.counter.text);
+		Assert.Equal("6 / 6", inv.counter.text);
 		for (int i = 0; i < 9; i++) inv.RemoveBomb();
-		Assert.Equal(-1, inv.bombs);
+		Assert.Equal(0, inv.bombs);
 	}
 
 	[Fact]

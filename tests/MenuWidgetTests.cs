@@ -90,8 +90,10 @@ public class MenuWidgetTests : MenuWorld
 		Assert.Equal(1.35f, GUI.matrix[1, 1], 4);
 		Assert.Equal("A|0.5|0.0|0.0|-1.0", string.Join("|", GUI.drawn.Select(d => d.text.Split(" : ")[1])));
 		Input.SetKey("JoystickButton10", true); Engine.Frame();
+		Assert.Equal("Pressed Button : R1", GUI.drawn[0].text);
+		Input.SetKey("JoystickButton3", true); Engine.Frame();
 		Assert.Equal("Pressed Button : START", GUI.drawn[0].text);
-		Input.SetKey("JoystickButton10", false); Input.SetKey("JoystickButton14", false);
+		Input.SetKey("JoystickButton3", false); Input.SetKey("JoystickButton10", false); Input.SetKey("JoystickButton14", false);
 		Engine.Frame();
 		Assert.Equal("Pressed Button : ", GUI.drawn[0].text);
 	}

@@ -25,7 +25,7 @@ public class BlinkingUIImage : MonoBehaviour
         }
 
         continueBlinking = true;
-        StopCoroutine(BlinkImage());
+        StopAllCoroutines();
         StartCoroutine(BlinkImage());
     }
 

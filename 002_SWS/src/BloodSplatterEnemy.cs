@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class BloodSplatterEnemy : MonoBehaviour {
     private GUITexture _guiTexture;
-    private Color transparent = new Color(255f, 255f, 255f, 0f);
+    private Color transparent = new Color(1f, 1f, 1f, 0f);
     private bool startRunning = false;
 
     void Start() {

@@ -95,7 +95,7 @@ public class EnemyAI : MonoBehaviour
     /// </summary>
     public void GotActive(bool nearbyOnly = false)
     {
-        if (!isDead)
+        if (!isDead && !isActive)
         {
             isActive = true;
             enemyPatrol.patrol = false;

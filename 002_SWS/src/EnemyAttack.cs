@@ -190,7 +190,7 @@ public class EnemyAttack : MonoBehaviour
 				hit.collider.gameObject.GetComponent<playercontroller>().Damage(damage);
 				if (bloodSplatter)
 				{
-					Instantiate(bloodSplatter, transform.position, Quaternion.identity);
+					Instantiate(bloodSplatter, hit.point, Quaternion.identity);
 				}
 			}
 		}

@@ -138,10 +138,10 @@ public class EnemyAttack1 : MonoBehaviour {
 				//Do Damage to Player
 				hit.collider.gameObject.GetComponent<playercontroller>().Damage(damage);
 				if(bloodSplatter){
-					Instantiate(bloodSplatter, transform.position, Quaternion.identity);
+					Instantiate(bloodSplatter, hit.point, Quaternion.identity);
 				}
 			}else if(hit.collider.name == "Cube"){
-				Destroy (hit.collider.transform.parent.gameObject);
+				DestroyImmediate (hit.collider.transform.parent.gameObject);
 				FireOneShot ();
 			}
 		}

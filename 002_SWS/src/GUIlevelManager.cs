@@ -47,7 +47,7 @@ public class GUIlevelManager : MonoBehaviour
 		}
 	}
 
-	private void Updates()
+	private void Update()
 	{
 		this.play.interactable = (this.selectedLevelIndex != -1);
 	}

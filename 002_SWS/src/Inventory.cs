@@ -11,7 +11,7 @@ public class Inventory : MonoBehaviour
 
 	public int total = 6;
 
-	[SerializeField]
+	[field: SerializeField]
 	public int bombs { get; private set; }
 
 	private void Awake()
@@ -36,7 +36,7 @@ public class Inventory : MonoBehaviour
 
 	public void AddBomb()
 	{
-		if (this.bombs <= 6)
+		if (this.bombs < this.total)
 		{
 			this.bombs++;
 		}
@@ -44,7 +44,7 @@ public class Inventory : MonoBehaviour
 
 	public void RemoveBomb()
 	{
-		if (this.bombs >= 0)
+		if (this.bombs > 0)
 		{
 			this.bombs--;
 		}

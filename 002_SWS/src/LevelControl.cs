@@ -315,7 +315,7 @@ public class LevelControl : MonoBehaviour
 		}
 	}
 
-	void OnApplicationPauses( bool pauseStatus ){
+	void OnApplicationPause( bool pauseStatus ){
 		// Skips pausing while the health or coins dialog is open, and always in the Windows
 		// editor.
 		if(pauseStatus&&!HealthRecoveryDialog.activeInHierarchy&&!CoinsDialog.activeInHierarchy

@@ -48,6 +48,7 @@ public class PingURL : MonoBehaviour
     {
         WWW www = new WWW(url);
         yield return www;
+        www.Dispose();
 
         pendingPing--;
     }

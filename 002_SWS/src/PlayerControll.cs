@@ -35,7 +35,7 @@ public class PlayerControll : MonoBehaviour
                 controls.SetActive(false);
                 PLayerUI.SetActive(false);
                 CFCursor.lockState = CursorLockMode.Confined;
-                CFCursor.visible = false;
+                CFCursor.visible = true;
             if (Adshow)
             {
                 Adshow = false;
@@ -54,7 +54,7 @@ public class PlayerControll : MonoBehaviour
             controls.SetActive(false);
             PLayerUI.SetActive(false);
             CFCursor.lockState = CursorLockMode.Confined;
-            CFCursor.visible = false;
+            CFCursor.visible = true;
 
             if (Adshow)
             {
@@ -77,7 +77,7 @@ public class PlayerControll : MonoBehaviour
                 controls.SetActive(false);
                 PLayerUI.SetActive(false);
                 CFCursor.lockState = CursorLockMode.Confined;
-                CFCursor.visible = false;
+                CFCursor.visible = true;
                 // Unlike the end screens, the pause ad is not gated by Adshow and shows on every
                 // pause.
                 ConsoliAds.Instance.Show(2);
@@ -89,14 +89,14 @@ public class PlayerControll : MonoBehaviour
                 // timer is cleared so the new scene does not open on the fail panel.
                 SceneManager.LoadScene(0);
                 CFCursor.lockState = CursorLockMode.Locked;
-                CFCursor.visible = true;
+                CFCursor.visible = false;
                 Time.timeScale = 1;
                 GameManager.timer = false;
                 break;
             case "Restart":
                 SceneManager.LoadScene(1);
                 CFCursor.lockState = CursorLockMode.Locked;
-                CFCursor.visible = true;
+                CFCursor.visible = false;
                 Time.timeScale = 1;
                 GameManager.timer = false;
                 break;
@@ -105,7 +105,7 @@ public class PlayerControll : MonoBehaviour
                 NextSceen();
                 SceneManager.LoadScene(0);
                 CFCursor.lockState = CursorLockMode.Locked;
-                CFCursor.visible = true;
+                CFCursor.visible = false;
                 Time.timeScale = 1;
                 GameManager.timer = false;
                 break;
@@ -116,7 +116,7 @@ public class PlayerControll : MonoBehaviour
                 PLayerUI.SetActive(true);
                 Time.timeScale = 1;
                 CFCursor.lockState = CursorLockMode.Locked;
-                CFCursor.visible = true;
+                CFCursor.visible = false;
                 GameManager.timer = false;
                 break;
         }

@@ -56,11 +56,11 @@ public class controller1 : MonoBehaviour
 		{
 			this.chr_show = "R2";
 		}
-		if (Input.GetKey(KeyCode.JoystickButton10))
+		if (Input.GetKey(KeyCode.JoystickButton3))
 		{
 			this.chr_show = "START";
 		}
-		if (Input.GetKey(KeyCode.JoystickButton11))
+		if (Input.GetKey(KeyCode.JoystickButton0))
 		{
 			this.chr_show = "SELECT";
 		}
