@@ -49,7 +49,7 @@ public class CharacterDamage : MonoBehaviour
     private void Die()
     {
         GameManager.EnemiesKill += 1;
-        GameObject currentRagdoll = Instantiate(characterRagdoll, this.transform.position, this.transform.rotation) as GameObject;
+        GameObject currentRagdoll = Instantiate(characterRagdoll, this.transform.position, this.transform.rotation);
 
         Rigidbody rb = currentRagdoll.transform.GetChild(0).GetComponent<Rigidbody>();
         // It is pushed backwards at about chest height, 1.35 up, so the body falls away from its

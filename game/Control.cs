@@ -35,7 +35,7 @@ public class Control
 			{
 				// The nonzero check is needed because Mathf.Sign returns 1 for 0. The axis must
 				// point the same way as controlAxisValue, 1 or -1.
-				if (Input.GetAxisRaw(text) != 0f && Mathf.Sign(Input.GetAxisRaw(text)) == (float)this.controlAxisValue)
+				if (Input.GetAxisRaw(text) != 0f && Mathf.Sign(Input.GetAxisRaw(text)) == this.controlAxisValue)
 				{
 					return true;
 				}

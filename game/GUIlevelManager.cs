@@ -40,7 +40,7 @@ public class GUIlevelManager : MonoBehaviour
 		{
 			this.unlockedLevels = 1;
 		}
-		this.unlockedLevels = (int)Mathf.Clamp((float)this.unlockedLevels, 1f, this.maxLevels);
+		this.unlockedLevels = (int)Mathf.Clamp(this.unlockedLevels, 1f, this.maxLevels);
 		for (int i = 1; i <= this.unlockedLevels; i++)
 		{
 			this.unLockLevel(i);

@@ -90,7 +90,7 @@ public class GameScores : MonoBehaviour
 		// Accuracy stays 0 when nothing was fired, which avoids a division by zero.
 		if (this.fired > 0)
 		{
-			num = (float)this.hits / (float)this.fired * 100f;
+			num = (float)this.hits / this.fired * 100f;
 		}
 		this.FailedkillsText.text = string.Empty + this.kills;
 		this.FailedheadshotsText.text = string.Empty + this.headshots;
@@ -100,8 +100,8 @@ public class GameScores : MonoBehaviour
 		this.FailedMissionText.text = "0" + (Application.loadedLevel - 1);
 		// The reward is 50 per kill plus 80 per headshot, scaled by accuracy and rounded up. For
 		// example, 4 kills and 1 headshot at 50% gives ceil(280 * 0.5) = 140.
-		float num2 = (float)(this.kills * 0x32);
-		num2 += (float)(this.headshots * 0x50);
+		float num2 = this.kills * 50;
+		num2 += this.headshots * 80;
 		num2 *= num / 100f;
 		this.cash += Mathf.Ceil(num2);
 	}
@@ -112,15 +112,15 @@ public class GameScores : MonoBehaviour
 		float num = 0f;
 		if (this.fired > 0)
 		{
-			num = (float)this.hits / (float)this.fired * 100f;
+			num = (float)this.hits / this.fired * 100f;
 		}
 		this.CompletekillsText.text = string.Empty + this.kills;
 		this.CompleteheadshotsText.text = string.Empty + this.headshots;
 		this.CompleteAccuracyText.text = num.ToString("F2") + "%";
 		this.CompletehTimeText.text = string.Empty + LevelControl.instance.GetTimeString(Time.time - this.timeAtload);
 		this.CompleteMissionText.text = "0" + (Application.loadedLevel - 1);
-		float num2 = (float)(this.kills * 0x32);
-		num2 += (float)(this.headshots * 0x50);
+		float num2 = this.kills * 50;
+		num2 += this.headshots * 80;
 		num2 *= num / 100f;
 		this.cash += Mathf.Ceil(num2);
 	}

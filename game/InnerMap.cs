@@ -10,7 +10,7 @@ public class InnerMap : MonoBehaviour
     {
         get
         {
-            if (!(bool)_innerMapRect)
+            if (!_innerMapRect)
             {
                 _innerMapRect = GetComponent<RectTransform>();
             }

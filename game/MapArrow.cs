@@ -11,10 +11,10 @@ public class MapArrow : MonoBehaviour
         get
         {
             // The lookup is cached, and retried on each access while still missing.
-            if (!(bool)_arrowRect)
+            if (!_arrowRect)
             {
                 _arrowRect = GetComponent<RectTransform>();
-                if (!(bool)_arrowRect)
+                if (!_arrowRect)
                 {
                     Debug.LogError("RectTransform not found. MapArrow script must by attached to an Image.");
                 }

@@ -52,11 +52,11 @@ public class ShineEffect : MonoBehaviour {
 		objs[currentIndex].gameObject.SetActive(false);
 		
 		// Integer Random.Range excludes the maximum, giving 0 to Length-1.
-		int next = (int)Random.Range(0,objs.Length);
+		int next = Random.Range(0,objs.Length);
 		
 		// With one child a different index can't exist, so the repeat is allowed then.
 		while (next == currentIndex && objs.Length > 1)
-			next = (int)Random.Range(0,objs.Length);
+			next = Random.Range(0,objs.Length);
 		
 		currentIndex = next;
 		scaleLerp = Vector3.one;
