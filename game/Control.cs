@@ -21,26 +21,26 @@ public class Control
 
 	public void UpdateButtonObjsStatus(bool show)
 	{
-		foreach (GameObject gameObject in this.buttonObjs)
+		foreach (GameObject buttonObj in this.buttonObjs)
 		{
-			gameObject.SetActive(show);
+			buttonObj.SetActive(show);
 		}
 	}
 
 	public bool isClicked()
 	{
-		foreach (string text in this.controlText)
+		foreach (string inputName in this.controlText)
 		{
 			if (this.isControlAxis)
 			{
 				// The nonzero check is needed because Mathf.Sign returns 1 for 0. The axis must
 				// point the same way as controlAxisValue, 1 or -1.
-				if (Input.GetAxisRaw(text) != 0f && Mathf.Sign(Input.GetAxisRaw(text)) == this.controlAxisValue)
+				if (Input.GetAxisRaw(inputName) != 0f && Mathf.Sign(Input.GetAxisRaw(inputName)) == this.controlAxisValue)
 				{
 					return true;
 				}
 			}
-			else if (Input.GetButtonDown(text))
+			else if (Input.GetButtonDown(inputName))
 			{
 				return true;
 			}

@@ -29,10 +29,9 @@ public class CutsceneUIManager : MonoBehaviour
 		}
 		// The cutscene ends once the hangar camera turns within 85 degrees of this object's facing
 		// rotated 90 degrees about Y.
-		Vector3 vector = base.transform.rotation.eulerAngles;
-		vector.y += 90f;
-		float num = Quaternion.Angle(Quaternion.Euler(vector), this.hangarCamera.rotation);
-		if (num <= 85f)
+		Vector3 facing = base.transform.rotation.eulerAngles;
+		facing.y += 90f;
+		if (Quaternion.Angle(Quaternion.Euler(facing), this.hangarCamera.rotation) <= 85f)
 		{
 			this.CutsceneEnded();
 		}
@@ -41,8 +40,7 @@ public class CutsceneUIManager : MonoBehaviour
 	private GameObject NewCutsceneObj()
 	{
 		Vector3 position = new Vector3(60.72565f, 41.48076f, -235.4707f);
-		GameObject result = UnityEngine.Object.Instantiate<GameObject>(this.cutScenePrefab, position, Quaternion.identity);
-		return result;
+		return UnityEngine.Object.Instantiate<GameObject>(this.cutScenePrefab, position, Quaternion.identity);
 	}
 
 	public void StartCutscene()

@@ -55,23 +55,23 @@ public class EnemiesCoverPointsManager : MonoBehaviour
 
     public IEnumerator GetClosestCoverPoint(List<int> filteredQueue, Vector3 pos, EnemyCover enemy)
     {
-        int temp = -1;
+        int closest = -1;
         int occupiedCount = 0;
         for (int i = 0; i < filteredQueue.Count; i++)
         {
             if (!allPoints[filteredQueue[i]].occupied)
             {
-                if (temp == -1)
+                if (closest == -1)
                 {
-                    temp = filteredQueue[i];
+                    closest = filteredQueue[i];
                 }
                 else
                 {
-                    float dist = GetDistance(allPoints[temp].Parent.position, pos);
+                    float dist = GetDistance(allPoints[closest].Parent.position, pos);
                     float dist2 = GetDistance(allPoints[filteredQueue[i]].Parent.position, pos);
                     if (dist2 < dist)
                     {
-                        temp = filteredQueue[i];
+                        closest = filteredQueue[i];
                     }
                 }
             }
@@ -85,9 +85,9 @@ public class EnemiesCoverPointsManager : MonoBehaviour
         }
 
         // Occupied is checked again because a point can be taken while the scan is yielding.
-        if (temp != -1 && !allPoints[temp].occupied)
+        if (closest != -1 && !allPoints[closest].occupied)
         {
-            enemy.SetCoverPoint(temp);
+            enemy.SetCoverPoint(closest);
             queue.Remove(enemy);
         }
         else
@@ -101,23 +101,23 @@ public class EnemiesCoverPointsManager : MonoBehaviour
 
     public IEnumerator GetClosestCoverPoint(Vector3 pos, EnemyCover enemy)
     {
-        int temp = -1;
+        int closest = -1;
         int occupiedCount = 0;
         for (int i = 0; i < allPoints.Length; i++)
         {
             if (!allPoints[i].occupied)
             {
-                if (temp == -1)
+                if (closest == -1)
                 {
-                    temp = i;
+                    closest = i;
                 }
                 else
                 {
-                    float dist = GetDistance(allPoints[temp].Parent.position, pos);
+                    float dist = GetDistance(allPoints[closest].Parent.position, pos);
                     float dist2 = GetDistance(allPoints[i].Parent.position, pos);
                     if (dist2 < dist)
                     {
-                        temp = i;
+                        closest = i;
                     }
                 }
             }
@@ -129,9 +129,9 @@ public class EnemiesCoverPointsManager : MonoBehaviour
         }
 
         // If every point is occupied the enemy is left in the queue and gets no cover.
-        if (temp != -1 && !allPoints[temp].occupied)
+        if (closest != -1 && !allPoints[closest].occupied)
         {
-            enemy.SetCoverPoint(temp);
+            enemy.SetCoverPoint(closest);
             queue.Remove(enemy);
         }
         else
@@ -148,8 +148,6 @@ public class EnemiesCoverPointsManager : MonoBehaviour
             Vector3 vecToCoverPoint = allPoints[i].Parent.position - GameReferences.instance.fpsPlayer.transform.position;
             float angle = Vector3.Angle(vecToCoverPoint, Camera.main.transform.forward);
             float dist = GetDistance(GameReferences.instance.fpsPlayer.transform.position, allPoints[i].Parent.position);
-            float ydist = GameReferences.instance.fpsPlayer.transform.position.y - allPoints[i].Parent.position.y;
-            float heightTolerance = 2f;
             Vector3 eyeHeight = new Vector3(0, 1.6f, 0);
             // The ray starts at eye height, 1.6 above the point, and is aimed back at the player,
             // reaching up to 100 units.
@@ -165,8 +163,6 @@ public class EnemiesCoverPointsManager : MonoBehaviour
 
     float GetDistance(Vector3 orig, Vector3 dest)
     {
-        float temp = 0;
-        temp = Vector3.Distance(orig, dest);
-        return temp;
+        return Vector3.Distance(orig, dest);
     }
 }

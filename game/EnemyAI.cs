@@ -251,16 +251,12 @@ public class EnemyAI : MonoBehaviour
 
     private float GetDistance()
     {
-        float temp;
-        temp = Vector3.Distance(Player.position, transform.position);
-        return temp;
+        return Vector3.Distance(Player.position, transform.position);
     }
 
     private float GetDistanceIngnoringHeight()
     {
-        float temp;
-        temp = Vector3.Distance(Player.position, new Vector3(transform.position.x, Player.position.y, transform.position.z));
-        return temp;
+        return Vector3.Distance(Player.position, new Vector3(transform.position.x, Player.position.y, transform.position.z));
     }
 
     public bool CanSeePlayer()

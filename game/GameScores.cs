@@ -86,42 +86,42 @@ public class GameScores : MonoBehaviour
 
 	public void UpdateFailed()
 	{
-		float num = 0f;
+		float accuracy = 0f;
 		// Accuracy stays 0 when nothing was fired, which avoids a division by zero.
 		if (this.fired > 0)
 		{
-			num = (float)this.hits / this.fired * 100f;
+			accuracy = (float)this.hits / this.fired * 100f;
 		}
 		this.FailedkillsText.text = string.Empty + this.kills;
 		this.FailedheadshotsText.text = string.Empty + this.headshots;
-		this.FailedAccuracyText.text = num.ToString("F2") + "%";
+		this.FailedAccuracyText.text = accuracy.ToString("F2") + "%";
 		this.FailedTimeText.text = string.Empty + LevelControl.instance.GetTimeString(Time.time - this.timeAtload);
 		// Shows the build index minus one with a leading 0, so index 3 shows "02".
 		this.FailedMissionText.text = "0" + (Application.loadedLevel - 1);
 		// The reward is 50 per kill plus 80 per headshot, scaled by accuracy and rounded up. For
 		// example, 4 kills and 1 headshot at 50% gives ceil(280 * 0.5) = 140.
-		float num2 = this.kills * 50;
-		num2 += this.headshots * 80;
-		num2 *= num / 100f;
-		this.cash += Mathf.Ceil(num2);
+		float reward = this.kills * 50;
+		reward += this.headshots * 80;
+		reward *= accuracy / 100f;
+		this.cash += Mathf.Ceil(reward);
 	}
 
 	public void UpdateComplete()
 	{
 		// Same calculation and reward as UpdateFailed, written to the complete screen's labels.
-		float num = 0f;
+		float accuracy = 0f;
 		if (this.fired > 0)
 		{
-			num = (float)this.hits / this.fired * 100f;
+			accuracy = (float)this.hits / this.fired * 100f;
 		}
 		this.CompletekillsText.text = string.Empty + this.kills;
 		this.CompleteheadshotsText.text = string.Empty + this.headshots;
-		this.CompleteAccuracyText.text = num.ToString("F2") + "%";
+		this.CompleteAccuracyText.text = accuracy.ToString("F2") + "%";
 		this.CompletehTimeText.text = string.Empty + LevelControl.instance.GetTimeString(Time.time - this.timeAtload);
 		this.CompleteMissionText.text = "0" + (Application.loadedLevel - 1);
-		float num2 = this.kills * 50;
-		num2 += this.headshots * 80;
-		num2 *= num / 100f;
-		this.cash += Mathf.Ceil(num2);
+		float reward = this.kills * 50;
+		reward += this.headshots * 80;
+		reward *= accuracy / 100f;
+		this.cash += Mathf.Ceil(reward);
 	}
 }

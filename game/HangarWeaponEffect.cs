@@ -73,10 +73,9 @@ public class HangarWeaponEffect : MonoBehaviour
 
 	private void ChangeShader(GameObject[] mats, Shader shader)
 	{
-		foreach (GameObject gameObject in mats)
+		foreach (GameObject matObj in mats)
 		{
-			Renderer component = gameObject.GetComponent<Renderer>();
-			Material[] materials = component.materials;
+			Material[] materials = matObj.GetComponent<Renderer>().materials;
 			for (int j = 0; j < materials.Length; j++)
 			{
 				Material material = materials[j];
@@ -87,10 +86,9 @@ public class HangarWeaponEffect : MonoBehaviour
 
 	private void ChangeOutlineColor(GameObject[] mats, Color color, float outline = 0.03f)
 	{
-		foreach (GameObject gameObject in mats)
+		foreach (GameObject matObj in mats)
 		{
-			Renderer component = gameObject.GetComponent<Renderer>();
-			Material[] materials = component.materials;
+			Material[] materials = matObj.GetComponent<Renderer>().materials;
 			for (int j = 0; j < materials.Length; j++)
 			{
 				Material material = materials[j];

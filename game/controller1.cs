@@ -70,8 +70,8 @@ public class controller1 : MonoBehaviour
 	{
 		// Scales the GUI from a 1280x800 layout to the screen. For example, 1920x1080 gives 1.5 by
 		// 1.35.
-		Vector2 vector = new Vector2(Screen.width / this.nativeWidth, Screen.height / this.nativeHeight);
-		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(vector.x, vector.y, 1f));
+		Vector2 scale = new Vector2(Screen.width / this.nativeWidth, Screen.height / this.nativeHeight);
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(scale.x, scale.y, 1f));
 		GUI.Label(new Rect(0f, 0f, 100f, 100f), "Pressed Button : " + this.chr_show, this.ls);
 		GUI.Label(new Rect(0f, 50f, 100f, 100f), "Joystick-1 V-axis : " + Input.GetAxis("Vertical").ToString("F1"), this.ls);
 		GUI.Label(new Rect(640f, 50f, 100f, 100f), "Joystick-1 H-axis : " + Input.GetAxis("Horizontal").ToString("F1"), this.ls);
