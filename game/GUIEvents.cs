@@ -269,9 +269,8 @@ public class GUIEvents : MonoBehaviour
 	public void MenuQuitYes_click()
 	{
 		PlaySound.instance.PlayButtonSound();
-		// -2 is SleepTimeout.SystemSetting, which returns screen sleep to the device setting
-		// before quitting.
-		Screen.sleepTimeout = -2;
+		// Screen sleep goes back to the device setting before quitting.
+		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		Application.Quit();
 	}
 
