@@ -66,7 +66,6 @@ public class EnemyPatrol : MonoBehaviour {
 		{
 			return;
 		}
-		//AI2
 		transform.rotation = Quaternion.Slerp (transform.rotation, Quaternion.LookRotation (relativePos), Time.deltaTime * 10);
 		// Keeps only the yaw so the enemy never tilts.
 		transform.eulerAngles = new Vector3 (0, transform.eulerAngles.y, 0);

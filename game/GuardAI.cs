@@ -140,7 +140,6 @@ public class GuardAI : MonoBehaviour {
 		// 0 when facing away to full chaseSpeed when facing it.
 		transform.rotation = Quaternion.Slerp (transform.rotation, Quaternion.LookRotation (relativePos), 3 * Time.deltaTime);
 		transform.eulerAngles = new Vector3 (0, transform.eulerAngles.y, 0);
-		//AI2
 		//this coded is used to slow down zombie when they rotated away from the destination
 		Vector3 fwd = transform.TransformDirection (Vector3.forward);
 		float dot = Vector3.Dot (fwd, relativePos.normalized);
@@ -159,7 +158,6 @@ public class GuardAI : MonoBehaviour {
 		{
 			return;
 		}
-		//AI2
 		transform.rotation = Quaternion.Slerp (transform.rotation, Quaternion.LookRotation (relativePos), 2 * Time.deltaTime * 10);
 		transform.eulerAngles = new Vector3 (0, transform.eulerAngles.y, 0);
 	}

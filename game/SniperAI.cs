@@ -39,7 +39,6 @@ public class SniperAI : MonoBehaviour {
 					canChase = false; 
 
 					var target = Player.position;
-					//AI1
 					if(transform.position.y - target.y > 0) {
 						//for moving the snipe towards player and sniping according to snipers height
 						target.y -= 1.5f;
@@ -126,10 +125,8 @@ public class SniperAI : MonoBehaviour {
 			//near to gun stop yourself
 			return true;
 		}
-        //AI2
 		transform.rotation = Quaternion.Slerp (transform.rotation, Quaternion.LookRotation (relativePos), 3 * Time.deltaTime);
 		transform.eulerAngles = new Vector3 (0, transform.eulerAngles.y, 0);
-        //AI2
 		Vector3 fwd = transform.TransformDirection (Vector3.forward);
 		float dot = Vector3.Dot (fwd, relativePos.normalized);
 		dot = Mathf.Clamp01 (dot);
@@ -147,7 +144,6 @@ public class SniperAI : MonoBehaviour {
 		{
 			return;
 		}
-		//AI1
 		transform.rotation = Quaternion.Slerp (transform.rotation, Quaternion.LookRotation (relativePos), 2*Time.deltaTime * 10);
 		transform.eulerAngles = new Vector3 (0, transform.eulerAngles.y, 0);
 	}
