@@ -4,21 +4,21 @@ using UnityEngine;
 /// Generic value holder whose read can reset the value, letting a one-shot input act once per read.
 /// </summary>
 public class VRInputControl<PassedType> {
-	PassedType sprintVal;
+	PassedType currentValue;
 	public bool shouldRestoreAfterGet;
 	public PassedType restoreableValue;
 	public PassedType Value { 
 		get {
 			// Returns the current value; when shouldRestoreAfterGet is set, the next read sees
 			// restoreableValue instead.
-			PassedType ret = sprintVal;
+			PassedType ret = currentValue;
 			if(shouldRestoreAfterGet){
-				sprintVal = restoreableValue;
+				currentValue = restoreableValue;
 			}
 			return ret;
 		} 
 		set {
-			sprintVal = value;
+			currentValue = value;
 		} 
 	
 	}
